@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using SYRELIN.Data;
+using SYRELIN.Pager;
+using SYRELIN.Utilities;
+using SYRELIN.Weather;
+
+namespace SYRELIN
+{
+    /// <summary>
+    /// Decides whether each vehicle's arrival/departure prediction should be alerted and sends it.
+    /// The last prediction values are shared across all vehicles, not kept per vehicle.
+    /// </summary>
+    public static class NotificationManager
+    {
+        private static readonly Dictionary<string, DateTime> _lastNotificationTimes = new Dictionary<string, DateTime>();
+        private static double _lastDaPredictionSecs = 0;
+        private static double _lastAdPredictionSecs = 0;
+
+        public static bool ShouldNotify(Vehicle vehicle, double? dAPredictionsSecs, double? aDPredictionsSecs)
+        {
+            lock (_lastNotificationTimes)
+            {
+                if (!vehicle.NotificationsEnabled)
+                    return false;
+
+                if (!_lastNotificationTimes.ContainsKey(vehicle.Name))
+                {
+                    // Seeding the first time two update periods in the past makes the time
+                    // condition already true, so a vehicle's first check can notify at once.
+                    _lastNotificationTimes.Add(vehicle.Name, DateTime.Now.AddSeconds(-2 * vehicle.PageUpdateTimeSeconds));
+                }
+
+                if (License.Instance.EnableSmsTexting)
+                {
+                    // With texting on, both are needed: a prediction moved by at least the epsilon
+                    // since the last send, and a full update period has passed. Example: epsilon
+                    // 60, last 300, now 350, no alert yet.
+                    return ((dAPredictionsSecs.HasValue && Math.Abs(dAPredictionsSecs.Value - _lastDaPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds) ||
+                        (aDPredictionsSecs.HasValue && Math.Abs(aDPredictionsSecs.Value - _lastAdPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds))
+                        &&
+                        ((DateTime.Now - _lastNotificationTimes[vehicle.Name]).TotalSeconds >= vehicle.PageUpdateTimeSeconds);
+                }
+                else
+                {
+                    if (!vehicle.IsPagingEpsilonBased)
+                    {
+                        // Time-based paging ignores how much the predictions changed.
+                        return (DateTime.Now - _lastNotificationTimes[vehicle.Name]).TotalSeconds >= vehicle.PageUpdateTimeSeconds;
+                    }
+                    else
+                    {
+                        var value =
+                            ((dAPredictionsSecs.HasValue && Math.Abs(dAPredictionsSecs.Value - _lastDaPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds) ||
+                            (aDPredictionsSecs.HasValue && Math.Abs(aDPredictionsSecs.Value - _lastAdPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds));
+                        return value;
+                    }
+                }
+            }
+        }
+
+        public static void Send(Vehicle vehicle, string currentPredictionMessage, WeatherData currentWeatherData, double? dAPredictionsSecs, double? aDPredictionsSecs)
+        {
+            try
+            {
+                lock (_lastNotificationTimes)
+                {
+                    lock (GlobalLock.Sync)
+                    {
+                        if (License.Instance.EnableSmsTexting)
+                        {
+                            try
+                            {
+                                EzText.Send(License.Instance.MaximumDailyTextMessageLimit, vehicle, currentPredictionMessage, currentWeatherData);
+                            }
+                            catch (Exception e)
+                            {
+                                Trace.Dump("Failed to send notification to " + vehicle.Name + ": " + e.Message + ".", e);
+                            }
+                        }
+                    }
+                }
+
+                // The time and predictions are recorded even when texting is off or the send
+                // failed, so a failed text is not retried before the next period.
+                _lastNotificationTimes[vehicle.Name] = DateTime.Now;
+
+                // A missing prediction is stored as 0, so the next real value is measured against
+                // 0.
+                _lastDaPredictionSecs = dAPredictionsSecs.HasValue ? dAPredictionsSecs.Value : 0;
+                _lastAdPredictionSecs = aDPredictionsSecs.HasValue ? aDPredictionsSecs.Value : 0;
+            }
+            catch (Exception e)
+            {
+                Trace.Dump("Failed to send notification to " + vehicle.Name + ": " + e.Message, e);
+            }
+        }
+    }
+}
