@@ -197,7 +197,7 @@ namespace SYRELIN.Data
             public readonly double RaceIndex;
         }
 
-        public enum RunTypes { Test, TimeTrial, Qualifier, Elimination }
+        public enum RunTypes { Test, TimeTrial, Qualifier, Elimination, eITYPE }
 
         public DateTime Time;
         public LaneTypes Lane;

@@ -184,7 +184,7 @@ namespace SYRELIN.Data
         public string OverrideEmailPassword { get; set; }
         public bool OverrideEmailUseSSL { get; set; }
 
-        public enum FuelTypes { Alcohol, Gasoline }
+        public enum FuelTypes { Alcohol, Gasoline, Diesel }
 
         /// <summary>
         /// List displays show the vehicle by its name. This returns null when no name was given.

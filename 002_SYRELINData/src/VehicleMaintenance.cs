@@ -41,18 +41,9 @@ namespace SYRELIN.Data
                 VehicleName = vehicleName;
                 
                 // Any argument passed as null is replaced with a default, so this constructor
-                // never leaves a member null. The threshold values are passed by parameter name,
-                // so the order of the arguments here does not matter.
-                Thresholds = thresholds ?? new MaintenanceThresholds
-                (
-                    dThresholdOilChange: 20, dThresholdSafetyPeriod: 12, dThresholdPlugChange: 20, dThresholdOilFilterChange: 20,
-                    dThresholdTransFluidChange: 20, dThresholdRearClipChange: 200, dThresholdChassisGreaseChange: 150, 
-                    dThresholdUpperInTank: 20, dThresholdRearDiffChangeMin: 20, dThresholdRearDiffChangeSlick: 20,
-                    dThresholdRearDiffChangeMistValue: 20, dThresholdRearDiffChangeMist: 20, 
-                    dThresholdTimingGearChange: 40, dThresholdViscCoupChange: 40, dThresholdScatterShieldChange: 40,
-                    dThRingGearInspect: 200, dThDrivelineInspect: 200, dThSpindlesInspect: 250, dThLBeamInspect: 100, dThBrakeBiasInspect: 100, 
-                    dDragShoeInspect: 250, dClutchInspect: 100, dThWinchInspect: 20, dThHarnessInspect: 200
-                );
+                // never leaves a member null. MaintenanceThresholds' parameter defaults are the
+                // default thresholds.
+                Thresholds = thresholds ?? new MaintenanceThresholds();
 
                 Defaults = defaults ?? new MaintenanceDefaults();
                 EngineRoutines = engineRoutines ?? new List<EngineRoutine>();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using SYRELIN.Data;
 using SYRELIN.Pager;
 using SYRELIN.Utilities;
+using Math = System.Math;
 using SYRELIN.Weather;
 
 namespace SYRELIN

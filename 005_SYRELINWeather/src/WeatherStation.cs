@@ -5,6 +5,7 @@ using SYRELIN.Utilities;
 using System.Threading;
 using SYRELIN.Weather;
 using Trace = SYRELIN.Utilities.Trace;
+using Math = System.Math;
 
 namespace SYRELIN.Weather
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SYRELIN.Utilities;
+using Math = System.Math;
 
 namespace SYRELIN.Weather {
 
