@@ -38,11 +38,9 @@ namespace SYRELIN.Weather
 
                     // A single Read takes whatever has arrived, up to 1024 bytes; a larger or
                     // split reply is cut off and fails to deserialize.
-                    tcpClient.GetStream().Read(responseBuffer, 0, 1024);
+                    int nBytesRead = tcpClient.GetStream().Read(responseBuffer, 0, 1024);
 
-                    // The whole 1024-byte buffer is decoded, trailing zero bytes included, so the
-                    // serializer gets the padding too.
-                    string response = Encoding.ASCII.GetString(responseBuffer);
+                    string response = Encoding.ASCII.GetString(responseBuffer, 0, nBytesRead);
 
                     // NOTE: EnhancedSerializer might be unnecessary overhead for these small, well-defined values...
                     WeatherData data = EnhancedSerializer.DeserializeFromString(response, typeof(WeatherData)) as WeatherData;
