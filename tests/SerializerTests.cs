@@ -24,6 +24,7 @@ namespace SYRELIN.Tests
         {
             using (new TestFolder())
             {
+                PartsManager.Instance.Release();
                 var bought = new DateTime(2024, 5, 17, 13, 45, 10, 250);
                 var part = new Part("Engine", 129.95, 2, "Piston <&> ring", "PN-1", "SN-9", "Shop", "", null, bought);
                 PartsManager.Instance.GetParts("Car").Add(part.Id, part);
@@ -49,6 +50,7 @@ namespace SYRELIN.Tests
         {
             using (new TestFolder())
             {
+                MaintenanceManager.Instance.Release();
                 VehicleMaintenance records = MaintenanceManager.Instance.GetMaintenanceRecords("Car");
                 records.EngineRoutines.Add(new EngineRoutine(new DateTime(2025, 3, 1), oilChangeDone: true,
                     compressionTestResults: new List<int> { 150, 148 },
