@@ -491,8 +491,7 @@ namespace SYRELIN
                     chassis.Add(chassisRoutine);
                 }
 
-                string[] segments = path.Split(new string[] { @"\" }, StringSplitOptions.None);
-                string fileName = segments[segments.Length - 1];
+                string fileName = Path.GetFileName(path);
                 // The vehicle name is the file name before "MAINT". For example, ...\Dragster
                 // MAINT.db gives "Dragster ".
                 string name = fileName.Split(new string[] { "MAINT" }, StringSplitOptions.None)[0];
