@@ -100,7 +100,7 @@ namespace SYRELIN.Utilities
             }
             else if (typeInfo.IsIDictionary)
             {
-                Type[] argTypes = GenericArguments(type, typeof(IDictionary<,>)) ?? new[] { typeof(object), typeof(object) };
+                Type[] argTypes = KeyAndValueTypes(type);
                 foreach (DictionaryEntry entry in (IDictionary)value)
                 {
                     writer.WriteStartElement("Entry");
@@ -202,7 +202,7 @@ namespace SYRELIN.Utilities
             if (typeInfo.IsIDictionary)
             {
                 IDictionary dictionary = (IDictionary)CreateInstance(type);
-                Type[] argTypes = GenericArguments(type, typeof(IDictionary<,>)) ?? new[] { typeof(object), typeof(object) };
+                Type[] argTypes = KeyAndValueTypes(type);
                 foreach (XmlElement entry in ChildElements(element))
                 {
                     dictionary.Add(ReadValue(entry["Key"], argTypes[0], null), ReadValue(entry["Value"], argTypes[1], null));
@@ -342,6 +342,11 @@ namespace SYRELIN.Utilities
             }
             Type[] args = GenericArguments(listType, typeof(IList<>));
             return args != null ? args[0] : typeof(object);
+        }
+
+        static Type[] KeyAndValueTypes(Type dictionaryType)
+        {
+            return GenericArguments(dictionaryType, typeof(IDictionary<,>)) ?? new[] { typeof(object), typeof(object) };
         }
 
         static Type[] GenericArguments(Type type, Type genericInterface)
