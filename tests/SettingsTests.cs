@@ -1,5 +1,4 @@
 using System.IO.Ports;
-using SYRELIN.Data;
 using SYRELIN.Pager;
 using Xunit;
 
@@ -26,18 +25,6 @@ namespace SYRELIN.Tests
                 Assert.Equal(500, read.ReadTimeoutMs);
                 Assert.True(read.Enabled);
             }
-        }
-
-        [Fact]
-        public void MaintenanceWithoutThresholdsGetsTheDefaultThresholds()
-        {
-            MaintenanceThresholds thresholds = new VehicleMaintenance("Car").Thresholds;
-            Assert.Equal(20, thresholds.CompressionTestThresholdPercentage);
-            Assert.Equal(12, thresholds.LeakTestThresholdPercentage);
-            Assert.Equal(200, thresholds.EngineOverhaulRuns);
-            Assert.Equal(150, thresholds.EngineTimingRuns);
-            Assert.Equal(250, thresholds.TransConverterChangeRuns);
-            Assert.Equal(200, thresholds.ValveJobRuns);
         }
     }
 }

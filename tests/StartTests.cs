@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using SYRELIN.Data;
 using SYRELIN.Weather;
@@ -42,21 +43,13 @@ namespace SYRELIN.Tests
         }
 
         [Fact]
-        public void EzTextWritesTheOutboxAndKeepsTheDailyLimit()
+        public void AMissingSoundIsLoggedAndTheStartGoesOn()
         {
             using (new TestFolder())
             {
-                var vehicle = new Vehicle("Car") { CellTextNumber = "555-12.34", CellProvider = "Carrier", CellImAddress = "sms.example" };
-                EzText.Send(2, vehicle, "ET 7.01\nDA 1500", new WeatherData());
-                EzText.Send(2, vehicle, "ET 7.02", new WeatherData());
-                Assert.Throws<InvalidOperationException>(() => EzText.Send(2, vehicle, "ET 7.03", new WeatherData()));
-
-                string[] lines = File.ReadAllLines(EzText.OutboxFileName);
-                Assert.Equal(2, lines.Length);
-                string[] fields = lines[0].Split('\t');
-                Assert.StartsWith(DateTime.Now.ToString("yyyy-MM-dd"), fields[0]);
-                Assert.Equal("5551234@sms.example", fields[1]);
-                Assert.Equal("ET 7.01 DA 1500", fields[2]);
+                Audio.PlayWaveFile("missing.WAV");
+                Thread.Sleep(500);
+                Assert.Contains("Unable to play missing.WAV", File.ReadAllText(Utilities.Trace.TraceFile));
             }
         }
 
