@@ -168,6 +168,72 @@ namespace SYRELIN.Tests
         }
 
         [Fact]
+        public void FilesWithAnUpperCaseExtensionAreConvertedAndKept()
+        {
+            using (new TestFolder())
+            {
+                using (var w = new LegacyWriter("CarPARTS.DB", "SYRELIN Parts Database V1.1", false))
+                {
+                    w.Int(1);
+                    WritePart(w, 45f, 0, 1, new DateTime(2009, 6, 15), "Plug", "", "", "", "", "");
+                }
+                using (var w = new LegacyWriter("CarMAINT.DB", "syrelin maintenance file version 2", false))
+                {
+                    var thresholds = new byte[128];
+                    LegacyWriter.PutInts(thresholds, 0, 25, 10, 15, 30, 12, 180);
+                    w.Bytes(thresholds);
+                    w.Bytes(new byte[1280]);
+                    w.Bytes(new byte[16]);
+                }
+                VersionUtils.ConvertLegacyPartsDatabase(Path.GetFullPath("CarPARTS.DB"));
+                VersionUtils.ConvertLegacyMaintenanceDatabase(Path.GetFullPath("CarMAINT.DB"));
+
+                Assert.Equal(new[] { "CarMAINT.xml", "CarPARTS.xml" }, Directory.GetFiles(".").Select(Path.GetFileName).OrderBy(f => f));
+                PartsManager.Instance.Release();
+                MaintenanceManager.Instance.Release();
+                Assert.Equal("Plug", PartsManager.Instance.GetParts("Car").Values.Single().Name);
+                Assert.Equal(180, MaintenanceManager.Instance.GetMaintenanceRecords("Car").Thresholds.EngineOverhaulRuns);
+                PartsManager.Instance.Release();
+                MaintenanceManager.Instance.Release();
+            }
+        }
+
+        [Fact]
+        public void AnUpgradeKeepsTheParameterFileThatAVehicleHasAlready()
+        {
+            using (new TestFolder())
+            {
+                File.WriteAllText("SYRELIN.Version.xml", "<?xml version=\"1.0\" encoding=\"utf-8\"?><string>9.0.0.0</string>");
+                Vehicles.Instance.Release();
+                RunManager.Instance.Release();
+                Directory.CreateDirectory("Runs");
+                Vehicles.Instance.Add(new Vehicle("Car"));
+                Vehicles.Instance.Add(new Vehicle("Bike"));
+                Vehicles.Instance.Store();
+                File.WriteAllText("SYRELIN.np", "shared");
+                File.WriteAllText("Car.np", "own");
+                var accept = new System.Windows.Forms.Timer { Interval = 200 };
+                accept.Tick += (s, e) =>
+                {
+                    foreach (System.Windows.Forms.Form prompt in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Text == "Upgrade Notice...").ToArray())
+                    {
+                        accept.Stop();
+                        prompt.DialogResult = System.Windows.Forms.DialogResult.OK;
+                    }
+                };
+                accept.Start();
+
+                Assert.True(VersionManager.PerformUpgrade(new Version("12.0.6.5")));
+                accept.Dispose();
+                Assert.Equal("own", File.ReadAllText("Car.np"));
+                Assert.Equal("shared", File.ReadAllText("Bike.np"));
+                Assert.Contains("12.0.6.5", File.ReadAllText("SYRELIN.Version.xml"));
+                Vehicles.Instance.Release();
+                RunManager.Instance.Release();
+            }
+        }
+
+        [Fact]
         public void AFileWithTheWrongHeaderIsRefused()
         {
             using (new TestFolder())

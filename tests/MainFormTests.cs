@@ -66,6 +66,7 @@ namespace SYRELIN.Tests
 
                 var runs = RunManager.Instance.GetRuns("Car");
                 Assert.Equal(2, runs.Count);
+                Assert.True(new System.Collections.Generic.HashSet<Run>(runs).SetEquals(RunManager.Instance.GetRuns("Car")));
                 Assert.True(runs[0].ETData.FullRun);
                 Assert.Equal(7.25, runs[0].ETData.ET1320FtSecs);
                 Assert.Equal(72.5, runs[0].RunConditions.Weather.TemperatureF);
@@ -79,6 +80,82 @@ namespace SYRELIN.Tests
                 Assert.Equal("(7.718)", Cell(form, 1, "ET 1320ft"));
                 Assert.Equal("date", form.listViewRunLog.Items[0].SubItems[0].Tag);
             }
+        }
+
+        [Fact]
+        public void AnOutsideRunFileImportsUnderTheNamesItWasSavedWithAndMayHoldOnlyRuns()
+        {
+            using (new TestFolder())
+            {
+                RunManager.Instance.Release();
+                Directory.CreateDirectory("Runs");
+                Directory.CreateDirectory("import");
+                string path = ".\\import\\Race_Car_[2026-2026-05-02]_638000000000000000.rf";
+                using (Stream file = File.Create(path))
+                {
+                    new BinaryFormatter().Serialize(file, new System.Collections.Generic.List<Run> { PredictionTests.MakeRun(true, 1, 3, 4.5, 150, 5.8, 7, 190) });
+                }
+                Assert.True(RunManager.Instance.IsValidFile(path, "Race_Car"));
+                RunManager.Instance.Import(path);
+                RunManager.RunFileHeader header = RunManager.Instance.GetRunFileList("Race_Car").Single();
+                Assert.Equal(new[] { "2026", "2026-05-02" }, new[] { header.Folder, header.FileName });
+                Assert.Equal(7, RunManager.Instance.GetRuns("Race_Car", "2026-05-02", "2026").Single().ETData.ET1320FtSecs);
+
+                string other = ".\\import\\Race_Car_[2026-2026-05-03]_638000000000000000.rf";
+                using (Stream file = File.Create(other))
+                {
+                    new BinaryFormatter().Serialize(file, new Hashtable { { "Race_Car", "not runs" } });
+                }
+                Assert.False(RunManager.Instance.IsValidFile(other, "Race_Car"));
+                Assert.Throws<System.Runtime.Serialization.SerializationException>(() => RunManager.Instance.Import(other));
+                RunManager.Instance.Release();
+            }
+        }
+
+        [Fact]
+        public void TheChartStartsWithThePredictedMarksOfAPartialRun()
+        {
+            using (new TestFolder())
+            using (MainFormV2 form = Open())
+            {
+                form.AddVehicle("Car");
+                form.ShowWeather(new WeatherData(72.5, 45, 29.92, 6, 200), true);
+                form.checkBoxQuarterMile.Checked = true;
+                form.textBox60.Text = "1.05";
+                form.textBox330.Text = "3.1";
+                form.textBox660.Text = "4.7";
+                form.textBox1000.Text = "6";
+                form.textBox1320.Text = "7.25";
+                form.RecordRun();
+                form.textBox330.Text = "3.3";
+                foreach (TextBox box in new[] { form.textBox660, form.textBox1000, form.textBox1320 })
+                {
+                    box.Text = "";
+                }
+                form.RecordRun();
+                form.tabControl.SelectedTab = form.tabPageRunLog;
+                foreach (ListViewItem item in form.listViewRunLog.Items)
+                {
+                    item.Selected = true;
+                }
+
+                using (Form chart = form.CompareSelectedRuns())
+                {
+                    var series = chart.Controls.OfType<System.Windows.Forms.DataVisualization.Charting.Chart>().Single().Series["Run 2"];
+                    Assert.Equal(7.25 * 3.3 / 3.1, series.Points[5].YValues[0], 6);
+                }
+            }
+        }
+
+        [Fact]
+        public void NotificationsMeasureEachVehicleAgainstItsOwnLastPrediction()
+        {
+            var first = new Vehicle("Notify A") { UsePager = true, IsPagingEpsilonBased = true, PageUpdateEpsilonSeconds = 0.05 };
+            var second = new Vehicle("Notify B") { UsePager = true, IsPagingEpsilonBased = true, PageUpdateEpsilonSeconds = 0.05 };
+            NotificationManager.Send(first, "A", null, 7.0, null);
+            NotificationManager.Send(second, "B", null, 9.0, null);
+            Assert.False(NotificationManager.ShouldNotify(first, 7.01, null));
+            Assert.True(NotificationManager.ShouldNotify(first, 7.1, null));
         }
 
         [Fact]

@@ -50,12 +50,12 @@ namespace SYRELIN.Data
         }
 
         /// <summary>
-        /// Required since we over-rode Equals
+        /// Required since we over-rode Equals: built from the same vehicle name and time
         /// </summary>
         /// <returns></returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Time.GetHashCode() ^ (Vehicle.Name?.GetHashCode() ?? 0);
         }
         
         /// <summary>

@@ -88,6 +88,8 @@ namespace SYRELIN
 				fs = File.Open(sPath, FileMode.Create, FileAccess.ReadWrite);
 				BinaryFormatter bf = new BinaryFormatter();
 				bf.Serialize(fs, _calEntries);
+				// Closed here so that an error of the last write reaches the caller.
+				fs.Close();
 			}
 			catch (Exception e)
 			{

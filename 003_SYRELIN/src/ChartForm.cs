@@ -32,8 +32,8 @@ namespace SYRELIN
             {
                 _nRun1 = nRun1;
                 // A run that is not a full run is replaced by a copy whose elapsed-time data comes
-                // from the predicted values. The copy is stored in the fields that the later
-                // redraws use.
+                // from the predicted values. The copy is stored in the fields that the first
+                // draw and the later redraws use.
                 _run1 = run1.ETData.FullRun
                             ? run1
                             : new Run(run1.Vehicle, run1.Time, run1.Lane, run1.RunConditions, run1.IsQuarterMile,
@@ -70,11 +70,11 @@ namespace SYRELIN
                 bool quarterMile = run1.IsQuarterMile;
                 if (intervals)
                 {
-                    this.ShowIntervals(nRun1, run1, nRun2, run2, quarterMile);
+                    this.ShowIntervals(nRun1, _run1, nRun2, _run2, quarterMile);
                 }
                 else
                 {
-                    this.ShowSegments(nRun1, run1, nRun2, run2, quarterMile);
+                    this.ShowSegments(nRun1, _run1, nRun2, _run2, quarterMile);
                 }
                 radioButtonIntervals.Checked = intervals;
                 radioButtonSegments.Checked = !intervals;

@@ -168,10 +168,12 @@ namespace SYRELIN
                 // older files load after new fields are added.
                 System.Xml.Serialization.XmlSerializer pSerializer = new System.Xml.Serialization.XmlSerializer( typeof( ConfigData ) );
                 // FileMode.Open requires the file to exist, which the check above has just
-                // confirmed.
-                System.IO.FileStream                   pFile       = new System.IO.FileStream( c_sConfigDataFileName, System.IO.FileMode.Open );
-                ( ConfigLDR.Data ) = (ConfigData)( pSerializer.Deserialize( pFile ) );
-                pFile.Close();
+                // confirmed. Reading needs no write access, and the file is closed even when it
+                // does not deserialize.
+                using( System.IO.FileStream            pFile       = new System.IO.FileStream( c_sConfigDataFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read ) )
+                {
+                    ( ConfigLDR.Data ) = (ConfigData)( pSerializer.Deserialize( pFile ) );
+                }
             }
             else
             {
@@ -189,11 +191,12 @@ namespace SYRELIN
             System.Xml.Serialization.XmlSerializer pSerializer = new System.Xml.Serialization.XmlSerializer( typeof( ConfigData ) );
             // StreamWriter creates the file, or truncates it if it exists, so the whole file is
             // rewritten each time. It uses UTF-8 encoding.
-            System.IO.TextWriter                   pFile       = new System.IO.StreamWriter( c_sConfigDataFileName );
-            pSerializer.Serialize( pFile, ( ConfigLDR.Data ) );
-            // Closing flushes the buffered XML. Without this, the file could be left empty or cut
-            // short.
-            pFile.Close();
+            // Closing flushes the buffered XML, and the writer is closed even when serializing
+            // fails.
+            using( System.IO.TextWriter            pFile       = new System.IO.StreamWriter( c_sConfigDataFileName ) )
+            {
+                pSerializer.Serialize( pFile, ( ConfigLDR.Data ) );
+            }
         }
     }
 }

@@ -88,20 +88,20 @@ namespace SYRELIN
                     progressBarOverall.Increment(1);
                     progressBarOverall.Refresh();
                 });
-                // The probe and ActivePort both read the port from this text box, so it must be
-                // set first.
-                this.OnUiThread<string>(() => textBoxPort.Text = string.Format(_ports[_currentPort - 1]));
+                // The port is shown in the text box on the UI thread, and the name handed back
+                // is the one that the probe and ActivePort use.
+                string sPort = this.OnUiThread<string>(() => textBoxPort.Text = string.Format(_ports[_currentPort - 1]));
                 // check if station there
-                var bFound = FindWeather(textBoxPort.Text, cfg.WeatherStationCfg);
+                var bFound = FindWeather(sPort, cfg.WeatherStationCfg);
                 if (bFound)
                 {
-                    _sActivePort = textBoxPort.Text;
-                    DialogResult = DialogResult.OK;
+                    _sActivePort = sPort;
+                    this.OnUiThread(() => DialogResult = DialogResult.OK);
                     return;
                 }
             }
             // Reached when every port failed or the user cancelled.
-            DialogResult = DialogResult.Cancel;
+            this.OnUiThread(() => DialogResult = DialogResult.Cancel);
         }
 
         private bool FindWeather(string port, WeatherStationConfig config)

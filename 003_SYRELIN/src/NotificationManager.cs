@@ -10,13 +10,13 @@ namespace SYRELIN
 {
     /// <summary>
     /// Decides whether each vehicle's arrival/departure prediction should be alerted and sends it.
-    /// The last prediction values are shared across all vehicles, not kept per vehicle.
+    /// The last prediction values are kept per vehicle.
     /// </summary>
     public static class NotificationManager
     {
         private static readonly Dictionary<string, DateTime> _lastNotificationTimes = new Dictionary<string, DateTime>();
-        private static double _lastDaPredictionSecs = 0;
-        private static double _lastAdPredictionSecs = 0;
+        private static readonly Dictionary<string, double> _lastDaPredictionSecs = new Dictionary<string, double>();
+        private static readonly Dictionary<string, double> _lastAdPredictionSecs = new Dictionary<string, double>();
 
         public static bool ShouldNotify(Vehicle vehicle, double? dAPredictionsSecs, double? aDPredictionsSecs)
         {
@@ -31,14 +31,17 @@ namespace SYRELIN
                     // condition already true, so a vehicle's first check can notify at once.
                     _lastNotificationTimes.Add(vehicle.Name, DateTime.Now.AddSeconds(-2 * vehicle.PageUpdateTimeSeconds));
                 }
+                // A vehicle that has sent nothing yet is measured against 0.
+                _lastDaPredictionSecs.TryGetValue(vehicle.Name, out double dLastDaPredictionSecs);
+                _lastAdPredictionSecs.TryGetValue(vehicle.Name, out double dLastAdPredictionSecs);
 
                 if (License.Instance.EnableSmsTexting)
                 {
                     // With texting on, both are needed: a prediction moved by at least the epsilon
                     // since the last send, and a full update period has passed. Example: epsilon
                     // 60, last 300, now 350, no alert yet.
-                    return ((dAPredictionsSecs.HasValue && Math.Abs(dAPredictionsSecs.Value - _lastDaPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds) ||
-                        (aDPredictionsSecs.HasValue && Math.Abs(aDPredictionsSecs.Value - _lastAdPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds))
+                    return ((dAPredictionsSecs.HasValue && Math.Abs(dAPredictionsSecs.Value - dLastDaPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds) ||
+                        (aDPredictionsSecs.HasValue && Math.Abs(aDPredictionsSecs.Value - dLastAdPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds))
                         &&
                         ((DateTime.Now - _lastNotificationTimes[vehicle.Name]).TotalSeconds >= vehicle.PageUpdateTimeSeconds);
                 }
@@ -52,8 +55,8 @@ namespace SYRELIN
                     else
                     {
                         var value =
-                            ((dAPredictionsSecs.HasValue && Math.Abs(dAPredictionsSecs.Value - _lastDaPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds) ||
-                            (aDPredictionsSecs.HasValue && Math.Abs(aDPredictionsSecs.Value - _lastAdPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds));
+                            ((dAPredictionsSecs.HasValue && Math.Abs(dAPredictionsSecs.Value - dLastDaPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds) ||
+                            (aDPredictionsSecs.HasValue && Math.Abs(aDPredictionsSecs.Value - dLastAdPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds));
                         return value;
                     }
                 }
@@ -80,16 +83,16 @@ namespace SYRELIN
                             }
                         }
                     }
+
+                    // The time and predictions are recorded even when texting is off or the send
+                    // failed, so a failed text is not retried before the next period.
+                    _lastNotificationTimes[vehicle.Name] = DateTime.Now;
+
+                    // A missing prediction is stored as 0, so the next real value is measured
+                    // against 0.
+                    _lastDaPredictionSecs[vehicle.Name] = dAPredictionsSecs.HasValue ? dAPredictionsSecs.Value : 0;
+                    _lastAdPredictionSecs[vehicle.Name] = aDPredictionsSecs.HasValue ? aDPredictionsSecs.Value : 0;
                 }
-
-                // The time and predictions are recorded even when texting is off or the send
-                // failed, so a failed text is not retried before the next period.
-                _lastNotificationTimes[vehicle.Name] = DateTime.Now;
-
-                // A missing prediction is stored as 0, so the next real value is measured against
-                // 0.
-                _lastDaPredictionSecs = dAPredictionsSecs.HasValue ? dAPredictionsSecs.Value : 0;
-                _lastAdPredictionSecs = aDPredictionsSecs.HasValue ? aDPredictionsSecs.Value : 0;
             }
             catch (Exception e)
             {

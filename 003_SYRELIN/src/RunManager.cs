@@ -1,11 +1,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using System.Windows.Forms;
 using SYRELIN.Utilities;
 using System.Linq;
+using System.Text.RegularExpressions;
 using SYRELIN.Data;
 
 namespace SYRELIN
@@ -180,7 +182,7 @@ namespace SYRELIN
                 {
                     if (stream.Length > 0)
                     {
-                        BinaryFormatter formatter = new BinaryFormatter();
+                        BinaryFormatter formatter = new BinaryFormatter { Binder = new RunFileBinder() };
                         List<Run> runs = (List<Run>)formatter.Deserialize(stream);
                         return true;
                     }
@@ -195,19 +197,20 @@ namespace SYRELIN
             if (tokens.Length > 1)
             {
                 string fileName = tokens[tokens.Length - 1];
-                string[] newTokens = fileName.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
-                string[] detailFileNameTokens = newTokens[1].Split(new char [] { '[', ']', '-' }, StringSplitOptions.RemoveEmptyEntries);
-                long ticks = long.Parse(newTokens[2].Replace(".rf", null));
+                // FilePathFromHeader writes vehicle_[folder-file]_ticks.rf: the vehicle may hold
+                // underscores and the file name (a date) hyphens, the folder (a year) none.
+                Match newTokens = Regex.Match(fileName, @"^(.+)_\[([^-\]]*)-(.*)\]_(\d+)\.rf$");
+                long ticks = long.Parse(newTokens.Groups[4].Value);
                 List<Run> runs = null;
                 using (Stream stream = File.Open(path, FileMode.Open, FileAccess.Read))
                 {
                     if (stream.Length > 0)
                     {
-                        BinaryFormatter formatter = new BinaryFormatter();
+                        BinaryFormatter formatter = new BinaryFormatter { Binder = new RunFileBinder() };
                         runs = (List<Run>)formatter.Deserialize(stream);
                     }
                 }
-                AddRunFileForVehicle(newTokens[0], new RunFileHeader(detailFileNameTokens[1], detailFileNameTokens[0], new DateTime(ticks), null), runs);
+                AddRunFileForVehicle(newTokens.Groups[1].Value, new RunFileHeader(newTokens.Groups[3].Value, newTokens.Groups[2].Value, new DateTime(ticks), null), runs);
             }
         }
         public RunFileHeader AddRunFileForVehicle(string sVehicleName, string sFileName, string sFolder, string sNotes)
@@ -247,8 +250,6 @@ namespace SYRELIN
                 if (!_runs.ContainsKey(sVehicleName)) _runs.Add(sVehicleName, new List<RunFileHeader>());
                 // Get run file header list for vehicle
                 List<RunFileHeader> fileHeaders = (List<RunFileHeader>)_runs[sVehicleName];
-                // Add file header to list
-                fileHeaders.Add(fileHeader);
                 // Create serialized file on disk
                 string filePath = FilePathFromHeader(sVehicleName, fileHeader);
                 if (File.Exists(filePath)) File.Delete(filePath);
@@ -260,6 +261,8 @@ namespace SYRELIN
                         formatter.Serialize(stream, runs);
                     }
                 }
+                // Add file header to list, once its file is written
+                fileHeaders.Add(fileHeader);
                 // Save database
                 Store();
             }
@@ -369,6 +372,7 @@ namespace SYRELIN
         public List<Run> GetRuns(string sVehicleName, string sFileName, string sFolder)
         {
             RunFileHeader fileHeader = GetFileHeader(sVehicleName, sFileName, sFolder);
+            if (fileHeader == null) throw new ApplicationException(string.Format("Unable to get run file [{0}] for vehicle [{1}]. The file does not exist.", sFileName, sVehicleName));
             return GetRuns(sVehicleName, fileHeader);
         }
         public List<Run> GetRuns(string sVehicleName, RunFileHeader fileHeader)
@@ -576,6 +580,33 @@ namespace SYRELIN
                 Folder = sFolder;
                 WhenCreated = whenCreated;
                 Notes = sNotes;
+            }
+        }
+
+        /// <summary>
+        /// Lets a run file from outside bind only the types that runs are made of: the data and
+        /// weather assemblies' own types, primitives, strings and dates, and the framework's generic
+        /// collections of them. Anything else is refused before it is built.
+        /// </summary>
+        private class RunFileBinder : SerializationBinder
+        {
+            private static readonly string[] s_genericCollections = { "System.Collections.Generic.List`1", "System.Collections.Generic.Dictionary`2",
+                "System.Collections.Generic.KeyValuePair`2", "System.Collections.Generic.EnumEqualityComparer`1",
+                "System.Collections.Generic.ObjectEqualityComparer`1", "System.Collections.Generic.GenericEqualityComparer`1", "System.Nullable`1" };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || !IsRunType(type)) throw new SerializationException(string.Format("A run file may not hold [{0}].", typeName));
+                return type;
+            }
+
+            private static bool IsRunType(Type type)
+            {
+                if (type.IsGenericType)
+                    return type.Assembly == typeof(object).Assembly && s_genericCollections.Contains(type.GetGenericTypeDefinition().FullName) && type.GetGenericArguments().All(IsRunType);
+                return type.IsPrimitive || type == typeof(string) || type == typeof(DateTime)
+                    || type.Assembly == typeof(Run).Assembly || type.Assembly == typeof(SYRELIN.Weather.WeatherData).Assembly;
             }
         }
         #endregion

@@ -272,14 +272,14 @@ namespace SYRELIN
                 // Check for new numerical parameters file
                 if (File.Exists(@"SYRELIN.np"))
                 {
-                    // Gives every vehicle a copy named after the vehicle. File.Copy throws if the
-                    // target already exists, and nothing here catches that exception.
+                    // Gives every vehicle a copy named after the vehicle. A vehicle that already
+                    // has its file, from its own settings or an earlier try, keeps it.
                     foreach (DictionaryEntry entry in Vehicles.Instance)
                     {
                         var vehicle = entry.Value as Vehicle;
                         // The vehicle name becomes part of a file name, so characters that are not
                         // valid in a path make the copy throw.
-                        File.Copy(@"SYRELIN.np", vehicle.Name + ".np");
+                        if (!File.Exists(vehicle.Name + ".np")) File.Copy(@"SYRELIN.np", vehicle.Name + ".np");
                     }
                 }
             }

@@ -106,9 +106,8 @@ namespace SYRELIN
             }
 
             // Write out new format
-            string fileName = path.Replace(".db", ".xml");
-            // Every occurrence of ".db" in the path is replaced, including any in a folder name,
-            // not just the extension.
+            string fileName = Path.ChangeExtension(path, ".xml");
+            // Only the extension is replaced, whatever its case; a folder name is left alone.
             EnhancedSerializer.Serialize(fileName, parts);
 
             // The source file is deleted only after serialization returns, so a failed write keeps
@@ -499,7 +498,7 @@ namespace SYRELIN
             }
 
             // Write out new format
-            string outputPath = path.Replace(".db", ".xml");
+            string outputPath = Path.ChangeExtension(path, ".xml");
             EnhancedSerializer.Serialize(outputPath, output);
 
             // The legacy file is deleted only after the XML has been written.

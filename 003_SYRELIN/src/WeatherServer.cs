@@ -40,18 +40,19 @@ namespace SYRELIN
                 try
                 {
                     // Each connection gets one snapshot of the current readings and nothing is
-                    // read from the client.
-                    var client = await _listener.AcceptTcpClientAsync();
+                    // read from the client; the connection is closed once it is written, or fails.
+                    using (var client = await _listener.AcceptTcpClientAsync())
+                    {
+                        client.LingerState.Enabled = false;
 
-                    client.LingerState.Enabled = false;
-
-                    // Write out the current weather data to the stream (ASCII!)
-                    WeatherData currentWeatherData = WeatherStationInstance.Instance.WeatherStation.Data;
-                    var serialized = Utilities.EnhancedSerializer.SerializeToString(currentWeatherData);
-                    // ASCII turns any non-ASCII character in the serialized text into a question
-                    // mark, so readers must expect plain ASCII.
-                    var serializedBytes = Encoding.ASCII.GetBytes(serialized);
-                    client.GetStream().Write(serializedBytes, 0, serializedBytes.Length);
+                        // Write out the current weather data to the stream (ASCII!)
+                        WeatherData currentWeatherData = WeatherStationInstance.Instance.WeatherStation.Data;
+                        var serialized = Utilities.EnhancedSerializer.SerializeToString(currentWeatherData);
+                        // ASCII turns any non-ASCII character in the serialized text into a question
+                        // mark, so readers must expect plain ASCII.
+                        var serializedBytes = Encoding.ASCII.GetBytes(serialized);
+                        client.GetStream().Write(serializedBytes, 0, serializedBytes.Length);
+                    }
                 }
                 catch (Exception e)
                 {
