@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using SYRELIN.Utilities;
 using Xunit;
 
@@ -50,6 +52,30 @@ namespace SYRELIN.Tests
             Assert.Equal("1, 2, 3", ContainerUtils.ToCsvString(new[] { 1, 2, 3 }));
             Assert.Equal("a b", ContainerUtils.ToDelimitedString(new[] { "a", "b" }, " "));
             Assert.Equal("", ContainerUtils.ToCsvString(new int[0]));
+        }
+
+        [Fact]
+        public void FloatsOneRoundingStepApartAreEffectivelyEqualEitherWay()
+        {
+            Assert.True(Utilities.Math.IsEffectivelyGte(1f, 1.0000001f));
+            Assert.True(Utilities.Math.IsEffectivelyLte(1.0000001f, 1f));
+            Assert.False(Utilities.Math.IsEffectivelyGte(1f, 1.001f));
+        }
+
+        static List<T> Echo<T>(List<T> items, Dictionary<string, List<int>> counts) { return items; }
+
+        [Fact]
+        public void SignaturesNameNestedAndOpenGenericArguments()
+        {
+            Assert.Equal("List<T> Echo (List<T> items, Dictionary<System.String, List<System.Int32>> counts)",
+                ReflectionUtils.BuildMethodSignature(typeof(UtilitiesTests).GetMethod("Echo", BindingFlags.NonPublic | BindingFlags.Static)));
+        }
+
+        [Fact]
+        public void NumbersKeepTheirWholeDigitsWhateverTheDecimals()
+        {
+            Assert.Equal("100", StringUtils.ToString(100, 0));
+            Assert.Equal("100.0", StringUtils.ToString(100));
         }
 
         [Fact]

@@ -46,8 +46,9 @@ namespace SYRELIN.Utilities {
 			if (!dirInfo.Exists) {
 				return;
 			}
-			// Guards against recursively deleting a whole drive.
-			Debugging.Assert(!dirInfo.Equals(dirInfo.Root));
+			// Guards against recursively deleting a whole drive; DirectoryInfo compares by
+			// reference, so the paths are compared.
+			Debugging.Assert(dirInfo.FullName != dirInfo.Root.FullName);
 			// recursively delete subdirectories
 			DirectoryInfo[] subDirs = dirInfo.GetDirectories();
 			foreach (DirectoryInfo subDir in subDirs) {

@@ -37,7 +37,7 @@ namespace SYRELIN.Utilities
 
         public static bool IsEffectivelyGte(float val, float minVal)
         {
-            return IsEffectivelyGte(val, minVal, DefaultEpsilon);
+            return IsEffectivelyGte(val, minVal, DefaultFloatEpsilon);
         }
 
         public static bool IsEffectivelyGte(float val, float minVal, float epsilon)
@@ -57,7 +57,7 @@ namespace SYRELIN.Utilities
 
         public static bool IsEffectivelyLte(float val, float maxVal)
         {
-            return IsEffectivelyLte(val, maxVal, DefaultEpsilon);
+            return IsEffectivelyLte(val, maxVal, DefaultFloatEpsilon);
         }
 
         public static bool IsEffectivelyLte(float val, float maxVal, float epsilon)
@@ -190,12 +190,17 @@ namespace SYRELIN.Utilities
 
         public static int RoundUpTo(int value, int multiple)
         {
-            // With value 7 and multiple 5, the remainder 2 gives 7 + 3 = 10. A multiple of 0
-            // throws DivideByZeroException.
+            // With value 7 and multiple 5, the remainder 2 gives 7 + 3 = 10. A negative value
+            // has a negative remainder: -7 gives -2 and -7 + 2 = -5. A multiple of 0 throws
+            // DivideByZeroException.
             var remainder = value % multiple;
-            if (remainder != 0)
+            if (remainder > 0)
             {
                 value += multiple - remainder;
+            }
+            else if (remainder < 0)
+            {
+                value -= remainder;
             }
             return value;
         }

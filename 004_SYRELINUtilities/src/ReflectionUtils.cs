@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text.RegularExpressions;
 using System.Reflection;
 using System.Collections;
 namespace SYRELIN.Utilities
@@ -574,8 +573,9 @@ namespace SYRELIN.Utilities
 
 		}
 		/// <summary>
-		/// Expects a generic type name such as "Dictionary`2". Argument names are taken from
-		/// FullName text, each "[Name," match in turn.
+		/// Expects a generic type name such as "Dictionary`2". Each argument is named by its full
+		/// name, by this signature when it is generic itself, or by its own name when it is a type
+		/// parameter.
 		/// </summary>
 		private static string BuildGenericSignature(Type parameter)
 		{
@@ -587,15 +587,13 @@ namespace SYRELIN.Utilities
 			// genericParams[0] is always null here, so this just opens the angle bracket.
 			string parameterName = string.Format("{0}<{1}", typeName[0], genericParams[0]); 
 
-			Regex reg = new Regex(@"\[+(.*?),");
-
-			Match match = reg.Match(parameter.FullName);
+			Type[] genericArgs = parameter.GetGenericArguments();
 
 			for(int i =0; i < genericTypeArgCount; i++)
 			{
-				parameterName += (i==0) ? string.Format("{0}", match.Groups[1]) : 
-					                      string.Format(", {0}" , match.Groups[1]);
-				match = match.NextMatch();
+				string argName = genericArgs[i].IsGenericType ? BuildGenericSignature(genericArgs[i]) : genericArgs[i].FullName ?? genericArgs[i].Name;
+				parameterName += (i==0) ? string.Format("{0}", argName) : 
+					                      string.Format(", {0}" , argName);
 			}
 
 			parameterName += ">" ;

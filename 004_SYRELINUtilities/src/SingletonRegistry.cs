@@ -83,8 +83,11 @@ namespace SYRELIN.Utilities
 		public void Register(ISingleton singleton)
 		{
 			Debug.Assert(singleton != null);
-			// Release runs in reverse of this order.
-			_singletonObjects.Add(singleton);
+			// Release runs in reverse of this order. Dispose takes the same lock.
+			lock(this)
+			{
+				_singletonObjects.Add(singleton);
+			}
 		}
 		#endregion
 

@@ -46,9 +46,12 @@ namespace SYRELIN.Utilities
 		{
 			NumberFormatInfo nfi = (new CultureInfo("en-US", false)).NumberFormat;
 			nfi.NumberDecimalDigits = nNumberDecimalDigits;
-			// Trailing zeros are trimmed: 1.5 with 3 digits gives "1.500" and then "1.5". Uses
-			// en-US grouping, e.g. "1,234.5".
-			string result = d.ToString("N", nfi).TrimEnd(new char[] { '0' });
+			// Trailing zeros of the decimals are trimmed: 1.5 with 3 digits gives "1.500" and then
+			// "1.5". With no decimals there is nothing to trim, so 100 stays "100". Uses en-US
+			// grouping, e.g. "1,234.5".
+			string result = d.ToString("N", nfi);
+			if (nNumberDecimalDigits > 0)
+				result = result.TrimEnd(new char[] { '0' });
 			if (result.EndsWith("."))
 				return result + "0";
 			return result;
