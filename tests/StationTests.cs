@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using SYRELIN.Weather;
 using Xunit;
 
@@ -36,6 +39,36 @@ namespace SYRELIN.Tests
                 AssertReading(station.Data, 81.3, 47, 29.87, 7, 215);
                 device.SetReadings(60.2, 30, 30.1, 3, 90);
                 AssertReading(station.Data, 60.2, 30, 30.1, 3, 90);
+
+                // a cold day, on a machine that writes decimals with a comma
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    device.SetReadings(-4.2, 30, 30.1, 3, 90);
+                    AssertReading(station.Data, -4.2, 30, 30.1, 3, 90);
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
+            }
+        }
+
+        [Theory]
+        [InlineData(AltaComIIWeatherStation.Name)]
+        [InlineData(ACom4xWeatherStation.Name)]
+        public void AReplyThatFillsTheBufferWithNoEndIsAFailedRead(string stationName)
+        {
+            using (var device = new StationStandIn(70, 1e300, 29.9, 5, 90))
+            using (IWeatherStation station = WeatherStationFactory.CreateWeatherStation(stationName, 10))
+            {
+                Task<bool> read = Task.Run(() => station.IsStationAlive(device.Config()));
+                Assert.True(read.Wait(10000), "the read did not end");
+                Assert.False(read.Result);
+                // the tail of that reply may still be waiting, and costs at most one more read
+                device.SetReadings(70, 40, 29.9, 5, 90);
+                AssertReading(station.Data ?? station.Data, 70, 40, 29.9, 5, 90);
             }
         }
 
@@ -113,6 +146,14 @@ namespace SYRELIN.Tests
                 {
                     AssertReading(slave.Data, 77.7, 33, 29.5, 4, 180);
                     Assert.True(slave.IsStationAlive(null));
+
+                    // each read's connection is closed on both ends
+                    int nOpen = Directory.GetFiles("/proc/self/fd").Length;
+                    for (int i = 0; i < 5; i++)
+                    {
+                        Assert.NotNull(slave.Data);
+                    }
+                    Assert.InRange(Directory.GetFiles("/proc/self/fd").Length, 0, nOpen + 2);
                 }
             }
         }

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.IO;
 using System.IO.Ports;
 using System.Text;
 using SYRELIN.Utilities;
@@ -76,8 +78,9 @@ namespace SYRELIN.Weather
 
                 while (messageComplete == false)
                 {
-                    // Reads accumulate at offset bytesRead; a reply longer than 256 bytes without
-                    // a CR LF ending leaves zero room, and each Read then returns 0 bytes.
+                    // Reads accumulate at offset bytesRead; a reply that fills the 256 bytes without
+                    // a CR LF ending is a failed read, since a Read with no room returns 0 bytes.
+                    if (bytesRead == readBuffer.Length) throw new InvalidDataException("The reply fills the buffer with no CR LF ending.");
                     int numBytes = _port.Read(readBuffer, bytesRead, 256 - bytesRead);
                     bytesRead += numBytes;
 
@@ -96,17 +99,17 @@ namespace SYRELIN.Weather
                 string[] aTokens = sOut.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 // Fields are comma separated: index 6 is pressure, 7 temperature, 8 humidity, 9
                 // wind speed, 10 wind direction; a shorter reply throws and the read returns null.
-                double dWindSpeed = double.Parse(aTokens[9].Trim());
-                double dWindDir = double.Parse(aTokens[10].Trim());
+                double dWindSpeed = double.Parse(aTokens[9].Trim(), CultureInfo.InvariantCulture);
+                double dWindDir = double.Parse(aTokens[10].Trim(), CultureInfo.InvariantCulture);
 
                 // Averages are updated before the WeatherData is built, so a reply that fails to
                 // parse never reaches the averaging windows.
                 double dAvgWindSpeed = UpdateAvgWindSpeed(dWindSpeed);
                 double dAvgWindDir = UpdateAvgWindDirection(dWindDir);
                 wd = new WeatherData(
-                    double.Parse(aTokens[7].Trim()),   // TemperatureF
-                    double.Parse(aTokens[8].Trim()),   // Humidity 
-                    double.Parse(aTokens[6].Trim()),   // BarometricPressureInHg
+                    double.Parse(aTokens[7].Trim(), CultureInfo.InvariantCulture),   // TemperatureF
+                    double.Parse(aTokens[8].Trim(), CultureInfo.InvariantCulture),   // Humidity 
+                    double.Parse(aTokens[6].Trim(), CultureInfo.InvariantCulture),   // BarometricPressureInHg
                     dWindSpeed,
                     dWindDir,
                     dAvgWindSpeed,

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.IO;
 using System.IO.Ports;
 using System.Text;
 using SYRELIN.Utilities;
@@ -69,6 +71,9 @@ namespace SYRELIN.Weather
 
                 while (messageComplete == false)
                 {
+                    // A reply that fills the 256 bytes without its CR is a failed read, since a
+                    // Read with no room returns 0 bytes.
+                    if (bytesRead == readBuffer.Length) throw new InvalidDataException("The reply fills the buffer with no CR ending.");
                     int numBytes = _port.Read(readBuffer, bytesRead, 256 - bytesRead);
 
                     bytesRead += numBytes;
@@ -82,15 +87,15 @@ namespace SYRELIN.Weather
                 string[] aTokens = sOut.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 // Fields are space separated: index 2 is pressure, 3 temperature, 4 humidity, 13
                 // wind direction, 14 wind speed; a short reply throws and the read returns null.
-                double dWindSpeed = double.Parse(aTokens[14]);
-                double dWindDir = double.Parse(aTokens[13]);
+                double dWindSpeed = double.Parse(aTokens[14], CultureInfo.InvariantCulture);
+                double dWindDir = double.Parse(aTokens[13], CultureInfo.InvariantCulture);
 
                 double dAvgWindSpeed = UpdateAvgWindSpeed(dWindSpeed);
                 double dAvgWindDir = UpdateAvgWindDirection(dWindDir);
                 wd = new WeatherData(
-                    double.Parse(aTokens[3]),   // TemperatureF
-                    double.Parse(aTokens[4]),   // Humidity
-                    double.Parse(aTokens[2]),   // BarometricPressureInHg
+                    double.Parse(aTokens[3], CultureInfo.InvariantCulture),   // TemperatureF
+                    double.Parse(aTokens[4], CultureInfo.InvariantCulture),   // Humidity
+                    double.Parse(aTokens[2], CultureInfo.InvariantCulture),   // BarometricPressureInHg
                     dWindSpeed,
                     dWindDir,
                     dAvgWindSpeed,

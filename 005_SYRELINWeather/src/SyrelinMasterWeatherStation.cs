@@ -31,20 +31,22 @@ namespace SYRELIN.Weather
                 try
                 {
                     byte[] responseBuffer = new byte[1024];
-                    TcpClient tcpClient = new TcpClient();
                     // The relay is expected on the loopback interface at port 14370; a new
-                    // connection is opened for every read.
-                    tcpClient.Connect(new IPEndPoint(IPAddress.Loopback, 14370));
+                    // connection is opened for every read and closed after it.
+                    using (TcpClient tcpClient = new TcpClient())
+                    {
+                        tcpClient.Connect(new IPEndPoint(IPAddress.Loopback, 14370));
 
-                    // A single Read takes whatever has arrived, up to 1024 bytes; a larger or
-                    // split reply is cut off and fails to deserialize.
-                    int nBytesRead = tcpClient.GetStream().Read(responseBuffer, 0, 1024);
+                        // A single Read takes whatever has arrived, up to 1024 bytes; a larger or
+                        // split reply is cut off and fails to deserialize.
+                        int nBytesRead = tcpClient.GetStream().Read(responseBuffer, 0, 1024);
 
-                    string response = Encoding.ASCII.GetString(responseBuffer, 0, nBytesRead);
+                        string response = Encoding.ASCII.GetString(responseBuffer, 0, nBytesRead);
 
-                    // NOTE: EnhancedSerializer might be unnecessary overhead for these small, well-defined values...
-                    WeatherData data = EnhancedSerializer.DeserializeFromString(response, typeof(WeatherData)) as WeatherData;
-                    return data;
+                        // NOTE: EnhancedSerializer might be unnecessary overhead for these small, well-defined values...
+                        WeatherData data = EnhancedSerializer.DeserializeFromString(response, typeof(WeatherData)) as WeatherData;
+                        return data;
+                    }
                 }
                 catch (Exception ex)
                 {

@@ -150,9 +150,9 @@ namespace SYRELIN.Weather
                     if ((int)dWindDirDegs == 32767)
                         dWindDirDegs = 0;
 
-                    // Temperature is in tenths of a degree in bytes 12 and 13; for example 0x2C,
-                    // 0x03 gives 812 / 10 = 81.2 F. This unsigned build never goes negative.
-                    dTempF = oBuff[12] + (oBuff[13] * 256);
+                    // Temperature is signed, in tenths of a degree in bytes 12 and 13; for example
+                    // 0x2C, 0x03 gives 812 / 10 = 81.2 F, and 0xD6, 0xFF gives -42 / 10 = -4.2 F.
+                    dTempF = (short)(oBuff[12] + (oBuff[13] * 256));
                     if ((int)dTempF == 32767)
                         dTempF = 0;
                     else

@@ -237,13 +237,17 @@ namespace SYRELIN.Weather
 
                         if(data != null)
                         {
-                            _historical.Add(new Tuple<DateTime, WeatherData>(DateTime.Now, data));
-
-                            // At most one expired entry is dropped per poll, since each poll adds
-                            // one; this keeps roughly twelve hours of readings.
-                            if (_historical[0].Item1 < DateTime.Now.AddHours(-12))
+                            // GetHistoricalData reads the list under this same lock.
+                            lock(this)
                             {
-                                _historical.RemoveAt(0);
+                                _historical.Add(new Tuple<DateTime, WeatherData>(DateTime.Now, data));
+
+                                // At most one expired entry is dropped per poll, since each poll
+                                // adds one; this keeps roughly twelve hours of readings.
+                                if (_historical[0].Item1 < DateTime.Now.AddHours(-12))
+                                {
+                                    _historical.RemoveAt(0);
+                                }
                             }
                         }
                     }

@@ -22,7 +22,7 @@ namespace SYRELIN.Weather
             {
                 wxStation = new ACom4xWeatherStation(avgSpeedWindowSizeMinutes);
             }
-            else if (sVendorName == "SYRELIN-MASTER")
+            else if (sVendorName.ToLower() == "SYRELIN-MASTER".ToLower())
             {
                 wxStation = new SyrelinMasterWeatherStation(avgSpeedWindowSizeMinutes);
             }
