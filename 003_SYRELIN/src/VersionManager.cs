@@ -33,7 +33,7 @@ namespace SYRELIN
             if (File.Exists(VersionFileName))
             {
                 var serializer = new XmlSerializer(typeof(string));
-                var stream = new FileStream(VersionFileName, FileMode.Open);
+                var stream = new FileStream(VersionFileName, FileMode.Open, FileAccess.Read);
 
                 // A malformed version string makes the Version constructor throw, and the stream
                 // is then left open because it is not closed in a finally block.
