@@ -38,31 +38,39 @@ namespace SYRELIN.Tests
             return form.listViewRunLog.Items[row].SubItems[index].Text;
         }
 
+        /// <summary>
+        /// Records a full quarter-mile run for a new vehicle "Car", then a partial one to 330 ft.
+        /// </summary>
+        static void RecordFullAndPartialRun(MainFormV2 form)
+        {
+            form.AddVehicle("Car");
+            form.ShowWeather(new WeatherData(72.5, 45, 29.92, 6, 200), true);
+            form.checkBoxQuarterMile.Checked = true;
+            form.textBoxRT.Text = "0.45";
+            form.textBox60.Text = "1.05";
+            form.textBox330.Text = "3.1";
+            form.textBox660.Text = "4.7";
+            form.textBox660Mph.Text = "148";
+            form.textBox1000.Text = "6";
+            form.textBox1320.Text = "7.25";
+            form.textBox1320Mph.Text = "188";
+            form.RecordRun();
+
+            foreach (TextBox box in new[] { form.textBox660, form.textBox660Mph, form.textBox1000, form.textBox1320, form.textBox1320Mph })
+            {
+                box.Text = "";
+            }
+            form.textBox330.Text = "3.3";
+            form.RecordRun();
+        }
+
         [Fact]
         public void RecordedRunsLandInRunManagerAndTheLogWithPredictionsForPartialOnes()
         {
             using (new TestFolder())
             using (MainFormV2 form = Open())
             {
-                form.AddVehicle("Car");
-                form.ShowWeather(new WeatherData(72.5, 45, 29.92, 6, 200), true);
-                form.checkBoxQuarterMile.Checked = true;
-                form.textBoxRT.Text = "0.45";
-                form.textBox60.Text = "1.05";
-                form.textBox330.Text = "3.1";
-                form.textBox660.Text = "4.7";
-                form.textBox660Mph.Text = "148";
-                form.textBox1000.Text = "6";
-                form.textBox1320.Text = "7.25";
-                form.textBox1320Mph.Text = "188";
-                form.RecordRun();
-
-                foreach (TextBox box in new[] { form.textBox660, form.textBox660Mph, form.textBox1000, form.textBox1320, form.textBox1320Mph })
-                {
-                    box.Text = "";
-                }
-                form.textBox330.Text = "3.3";
-                form.RecordRun();
+                RecordFullAndPartialRun(form);
 
                 var runs = RunManager.Instance.GetRuns("Car");
                 Assert.Equal(2, runs.Count);
@@ -118,21 +126,7 @@ namespace SYRELIN.Tests
             using (new TestFolder())
             using (MainFormV2 form = Open())
             {
-                form.AddVehicle("Car");
-                form.ShowWeather(new WeatherData(72.5, 45, 29.92, 6, 200), true);
-                form.checkBoxQuarterMile.Checked = true;
-                form.textBox60.Text = "1.05";
-                form.textBox330.Text = "3.1";
-                form.textBox660.Text = "4.7";
-                form.textBox1000.Text = "6";
-                form.textBox1320.Text = "7.25";
-                form.RecordRun();
-                form.textBox330.Text = "3.3";
-                foreach (TextBox box in new[] { form.textBox660, form.textBox1000, form.textBox1320 })
-                {
-                    box.Text = "";
-                }
-                form.RecordRun();
+                RecordFullAndPartialRun(form);
                 form.tabControl.SelectedTab = form.tabPageRunLog;
                 foreach (ListViewItem item in form.listViewRunLog.Items)
                 {
