@@ -20,7 +20,7 @@ namespace SYRELIN
 			// The file path is relative, so it resolves against the current working directory.
 			if (File.Exists(c_sCalendarFileName) == true)
 			{
-				Stream fs = null;;
+				Stream fs = null;
 				try
 				{
 					fs = File.Open(c_sCalendarFileName, FileMode.Open, FileAccess.Read);

@@ -328,32 +328,30 @@ namespace SYRELIN
                 };
             chartComp.Series.Add(speed2Series);
 
-            var speed1Maker = speed1Series;
-            speed1Maker.MarkerSize = 12;
-            speed1Maker.MarkerStyle = MarkerStyle.Triangle;
-            speed1Maker.Font = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Bold);
+            speed1Series.MarkerSize = 12;
+            speed1Series.MarkerStyle = MarkerStyle.Triangle;
+            speed1Series.Font = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Bold);
             // Speeds are placed at X = 3 and X = 5 so the markers sit over the 660 ft and 1320 ft
             // marks on the time chart. They are plotted against the secondary Y axis.
-            speed1Maker.Points.AddXY(3, run1.ETData.Speed660FtMph);
-            speed1Maker.Points[0].Label = string.Format("{0:.##}", run1.ETData.Speed660FtMph);
+            speed1Series.Points.AddXY(3, run1.ETData.Speed660FtMph);
+            speed1Series.Points[0].Label = string.Format("{0:.##}", run1.ETData.Speed660FtMph);
             if (bQuarterMile)
             {
-                speed1Maker.Points.AddXY(5, run1.ETData.Speed1320FtMph);
-                speed1Maker.Points[1].Label = string.Format("{0:.##}", run1.ETData.Speed1320FtMph);
+                speed1Series.Points.AddXY(5, run1.ETData.Speed1320FtMph);
+                speed1Series.Points[1].Label = string.Format("{0:.##}", run1.ETData.Speed1320FtMph);
             }
 
-            var speed2Maker = speed2Series;
-            speed2Maker.MarkerSize = 12;
+            speed2Series.MarkerSize = 12;
             // Run two uses circles and run one uses triangles, so the speed markers can be told
             // apart without a legend entry.
-            speed2Maker.MarkerStyle = MarkerStyle.Circle;
-            speed2Maker.Font = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Bold);
-            speed2Maker.Points.AddXY(3, run2.ETData.Speed660FtMph);
-            speed2Maker.Points[0].Label = string.Format("{0:.##}", run2.ETData.Speed660FtMph);
+            speed2Series.MarkerStyle = MarkerStyle.Circle;
+            speed2Series.Font = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Bold);
+            speed2Series.Points.AddXY(3, run2.ETData.Speed660FtMph);
+            speed2Series.Points[0].Label = string.Format("{0:.##}", run2.ETData.Speed660FtMph);
             if (bQuarterMile)
             {
-                speed2Maker.Points.AddXY(5, run2.ETData.Speed1320FtMph);
-                speed2Maker.Points[1].Label = string.Format("{0:.##}", run2.ETData.Speed1320FtMph);
+                speed2Series.Points.AddXY(5, run2.ETData.Speed1320FtMph);
+                speed2Series.Points[1].Label = string.Format("{0:.##}", run2.ETData.Speed1320FtMph);
             }
             // The speed axis runs from 2 mph below the slower 660 ft speed to 2 mph above the
             // faster final speed. For example, 660 ft speeds of 100 and 102 and 1320 ft speeds of

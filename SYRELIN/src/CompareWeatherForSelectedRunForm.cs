@@ -149,19 +149,19 @@ namespace SYRELIN
         private void DisplayData(Run run, WeatherData weather)
         {
             // Compute the current CWCF
-            var cweatherRunCwcf = PredictionUtils.ComputeCWCF(_vehicle.Settings.fuelType == Vehicle.FuelTypes.Diesel,
+            var runCwcf = PredictionUtils.ComputeCWCF(_vehicle.Settings.fuelType == Vehicle.FuelTypes.Diesel,
                 run.RunConditions.Weather.TemperatureF,
                 run.RunConditions.Weather.BarometricPressure,
                 run.RunConditions.Weather.ActualVaporPressure);
             // Both CWCF values use the same vehicle fuel flag, so their difference reflects only
             // the change in weather.
-            var cweatherLatestCwcf = PredictionUtils.ComputeCWCF(_vehicle.Settings.fuelType == Vehicle.FuelTypes.Diesel,
+            var latestCwcf = PredictionUtils.ComputeCWCF(_vehicle.Settings.fuelType == Vehicle.FuelTypes.Diesel,
                 weather.TemperatureF,
                 weather.BarometricPressure,
                 weather.ActualVaporPressure);
 
             // Display the CWCFs...
-            labelCWCF.Text = StringUtils.ToString(cweatherRunCwcf, 4);
+            labelCWCF.Text = StringUtils.ToString(runCwcf, 4);
             // The run column always comes from the run's stored weather, so a refresh only changes
             // the latest and change columns.
             labelTemperature.Text = StringUtils.ToString(run.RunConditions.Weather.TemperatureF);
@@ -176,7 +176,7 @@ namespace SYRELIN
             labelWindDirection.Text = WeatherUtils.sHeadCrossTailWindFromDegrees((int)run.RunConditions.Weather.AverageWindDirectionDegrees);
 
             // And the latest CWCF also display
-            labelCWCFLatest.Text = StringUtils.ToString(cweatherLatestCwcf, 4);
+            labelCWCFLatest.Text = StringUtils.ToString(latestCwcf, 4);
             labelTemperatureLatest.Text = StringUtils.ToString(weather.TemperatureF);
             labelHumidityLatest.Text = StringUtils.ToString(weather.Humidity);
             labelBaPressureLatest.Text = StringUtils.ToString(weather.BarometricPressure);
@@ -189,14 +189,14 @@ namespace SYRELIN
             labelWindDirectionLatest.Text = WeatherUtils.sHeadCrossTailWindFromDegrees((int)weather.AverageWindDirectionDegrees);
 
             // Compute differences
-            var cweatherDiff = cweatherLatestCwcf - cweatherRunCwcf;
+            var cwcfDiff = latestCwcf - runCwcf;
             // Change the color yellow if below 0.00250 and red if above.
-            labelCWCFChange.BackColor = cweatherDiff > -0.0025 && cweatherDiff < 0.0025 ? Color.Yellow : cweatherDiff >= 0.0025 ? Color.Red : Color.DarkGreen;
+            labelCWCFChange.BackColor = cwcfDiff > -0.0025 && cwcfDiff < 0.0025 ? Color.Yellow : cwcfDiff >= 0.0025 ? Color.Red : Color.DarkGreen;
             // The text colour follows the band just chosen: black on yellow, white on red or dark
             // green. With a run CWCF of 1.0120 and a latest of 1.0150 the difference is 0.0030,
             // which is red, and exactly -0.0025 falls to dark green.
             labelCWCFChange.ForeColor = labelCWCFChange.BackColor == Color.Yellow ? Color.Black : Color.White;
-            labelCWCFChange.Text = StringUtils.ToString(cweatherDiff);
+            labelCWCFChange.Text = StringUtils.ToString(cwcfDiff);
 
 
             // Every difference is latest minus run, so a positive value means the latest reading

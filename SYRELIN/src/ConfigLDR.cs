@@ -106,7 +106,7 @@ namespace SYRELIN
 
         [System.ComponentModel.Category( "Weather Station Parameters" )]
         [System.ComponentModel.Description( "Weather Station type." )]
-        public string sWeatherStationType = "DavisVantagePro2";
+        public string sWeatherStationType = VantageProWeatherStation.Name;
 
         [System.ComponentModel.Category( "Weather Station Parameters" )]
         [System.ComponentModel.Description( "Average wind speed calculation window." )]

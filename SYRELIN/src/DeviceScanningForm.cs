@@ -90,7 +90,7 @@ namespace SYRELIN
                 });
                 // The port is shown in the text box on the UI thread, and the name handed back
                 // is the one that the probe and ActivePort use.
-                string sPort = this.OnUiThread<string>(() => textBoxPort.Text = string.Format(_ports[_currentPort - 1]));
+                string sPort = this.OnUiThread<string>(() => textBoxPort.Text = _ports[_currentPort - 1]);
                 // check if station there
                 var bFound = FindWeather(sPort, cfg.WeatherStationCfg);
                 if (bFound)
@@ -110,8 +110,7 @@ namespace SYRELIN
             var customCfg = new WeatherStationConfig(port, config.BaudRate, config.Parity,
                      config.DataBits, config.StopBits, config.ReadTimeoutMs, config.ReadIntervalMs);
             // check if station there
-            var bFound = WeatherStationInstance.Instance.WeatherStation.IsStationAlive(customCfg);
-            return bFound;
+            return WeatherStationInstance.Instance.WeatherStation.IsStationAlive(customCfg);
         }
 
         protected override void Dispose(bool disposing)

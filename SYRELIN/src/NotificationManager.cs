@@ -9,8 +9,8 @@ using SYRELIN.Weather;
 namespace SYRELIN
 {
     /// <summary>
-    /// Decides whether each vehicle's arrival/departure prediction should be alerted and sends it.
-    /// The last prediction values are kept per vehicle.
+    /// Decides whether each vehicle's density-altitude and air-density predictions should be
+    /// alerted and sends them. The last prediction values are kept per vehicle.
     /// </summary>
     public static class NotificationManager
     {
@@ -54,10 +54,9 @@ namespace SYRELIN
                     }
                     else
                     {
-                        var value =
+                        return
                             ((dAPredictionsSecs.HasValue && Math.Abs(dAPredictionsSecs.Value - dLastDaPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds) ||
                             (aDPredictionsSecs.HasValue && Math.Abs(aDPredictionsSecs.Value - dLastAdPredictionSecs) >= vehicle.PageUpdateEpsilonSeconds));
-                        return value;
                     }
                 }
             }

@@ -29,7 +29,7 @@ namespace SYRELIN
             }
 
             AppDomain currentDomain = AppDomain.CurrentDomain;
-            currentDomain.UnhandledException += new UnhandledExceptionEventHandler(MyHandler);
+            currentDomain.UnhandledException += new UnhandledExceptionEventHandler(OnUnhandledException);
 
             string sMode = "";
             bool bShowMainForm = false;
@@ -216,7 +216,7 @@ namespace SYRELIN
             }
         }
 
-        private static void MyHandler(object sender, UnhandledExceptionEventArgs e)
+        private static void OnUnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             Exception ex = (Exception)e.ExceptionObject;
             // Unhandled exceptions are only logged here. This does not keep the process alive.

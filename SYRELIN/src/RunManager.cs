@@ -199,8 +199,8 @@ namespace SYRELIN
                 string fileName = tokens[tokens.Length - 1];
                 // FilePathFromHeader writes vehicle_[folder-file]_ticks.rf: the vehicle may hold
                 // underscores and the file name (a date) hyphens, the folder (a year) none.
-                Match newTokens = Regex.Match(fileName, @"^(.+)_\[([^-\]]*)-(.*)\]_(\d+)\.rf$");
-                long ticks = long.Parse(newTokens.Groups[4].Value);
+                Match nameMatch = Regex.Match(fileName, @"^(.+)_\[([^-\]]*)-(.*)\]_(\d+)\.rf$");
+                long ticks = long.Parse(nameMatch.Groups[4].Value);
                 List<Run> runs = null;
                 using (Stream stream = File.Open(path, FileMode.Open, FileAccess.Read))
                 {
@@ -210,7 +210,7 @@ namespace SYRELIN
                         runs = (List<Run>)formatter.Deserialize(stream);
                     }
                 }
-                AddRunFileForVehicle(newTokens.Groups[1].Value, new RunFileHeader(newTokens.Groups[3].Value, newTokens.Groups[2].Value, new DateTime(ticks), null), runs);
+                AddRunFileForVehicle(nameMatch.Groups[1].Value, new RunFileHeader(nameMatch.Groups[3].Value, nameMatch.Groups[2].Value, new DateTime(ticks), null), runs);
             }
         }
         public RunFileHeader AddRunFileForVehicle(string sVehicleName, string sFileName, string sFolder, string sNotes)

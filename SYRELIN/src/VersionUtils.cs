@@ -77,7 +77,7 @@ namespace SYRELIN
                     // Read category
                     reader.Read(buffer, 0, 4);
                     // Only the low byte is kept, so categories above 255 would be truncated.
-                    int category = (int)buffer[0];
+                    int category = buffer[0];
 
                     // Read threshold
                     int threshold = GetInt(reader);

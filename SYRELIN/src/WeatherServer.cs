@@ -62,7 +62,7 @@ namespace SYRELIN
                         Utilities.Trace.Dump("Failed to write weather data to SYRELIN Slave Instance!", e);
                     continue;
                 }
-            };
+            }
         }
     }
 }
