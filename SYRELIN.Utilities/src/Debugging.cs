@@ -222,7 +222,7 @@ namespace SYRELIN.Utilities {
 		/// </summary>
 		public static void AssertEq(double val, double expectedVal) {
 			// The default tolerance for doubles is 1e-8. The float overloads use 1e-6.
-			Debugging.AssertEq(val, expectedVal, 1e-08);
+			Debugging.AssertEq(val, expectedVal, Math.DefaultEpsilon);
 		}
 
 		/// <summary>
@@ -238,7 +238,7 @@ namespace SYRELIN.Utilities {
 		/// Asserts when the two floats are not effectively equal to each other (uses default epsilon).
 		/// </summary>
 		public static void AssertEq(float val, float expectedVal) {
-			Debugging.AssertEq(val, expectedVal, 1e-06f);
+			Debugging.AssertEq(val, expectedVal, Math.DefaultFloatEpsilon);
 		}
 
 		/// <summary>
@@ -254,7 +254,7 @@ namespace SYRELIN.Utilities {
 		/// Asserts when the two doubles are effectively equal to each other (uses default epsilon).
 		/// </summary>
 		public static void AssertNeq(double val, double excludedVal) {
-			Debugging.AssertNeq(val, excludedVal, 1e-08);
+			Debugging.AssertNeq(val, excludedVal, Math.DefaultEpsilon);
 		}
 
 		/// <summary>
@@ -270,7 +270,7 @@ namespace SYRELIN.Utilities {
 		/// Asserts when the two floats are effectively equal to each other (uses default epsilon).
 		/// </summary>
 		public static void AssertNeq(float val, float excludedVal) {
-			Debugging.AssertNeq(val, excludedVal, 1e-06f);
+			Debugging.AssertNeq(val, excludedVal, Math.DefaultFloatEpsilon);
 		}
 
 		/// <summary>
@@ -326,10 +326,10 @@ namespace SYRELIN.Utilities {
 		/// <summary>
 		/// Asserts when the val is not less than or equal to max.
 		/// </summary>
-		public static void AssertLte(long nVal, long maxVal) {
+		public static void AssertLte(long val, long maxVal) {
 			// Note: Because this is an integer, epsilon comparison is unnecessary.
-			if(nVal > maxVal) {
-				Debugging.Assert(false, FrameworkStrings.ProgrammingError_ValueNotLessThanOrEqualMax_nn(nVal, maxVal));
+			if(val > maxVal) {
+				Debugging.Assert(false, FrameworkStrings.ProgrammingError_ValueNotLessThanOrEqualMax_nn(val, maxVal));
 			}
 		}
 
@@ -360,7 +360,7 @@ namespace SYRELIN.Utilities {
 		/// Asserts when the val is not less than max (uses default epsilon).
 		/// </summary>
 		public static void AssertLt(double val, double maxVal) {
-			Debugging.AssertLt(val, maxVal, 1e-08);
+			Debugging.AssertLt(val, maxVal, Math.DefaultEpsilon);
 		}
 
 		/// <summary>
@@ -378,7 +378,7 @@ namespace SYRELIN.Utilities {
 		/// Asserts when the val is not less than max (uses default epsilon).
 		/// </summary>
 		public static void AssertLt(float val, float maxVal) {
-			Debugging.AssertLt(val, maxVal, 1e-06f);
+			Debugging.AssertLt(val, maxVal, Math.DefaultFloatEpsilon);
 		}
 
 		/// <summary>
@@ -395,7 +395,7 @@ namespace SYRELIN.Utilities {
 		/// Asserts when the val is not less than or equal to max (uses default epsilon).
 		/// </summary>
 		public static void AssertLte(double val, double maxVal) {
-			Debugging.AssertLte(val, maxVal, 1e-08);
+			Debugging.AssertLte(val, maxVal, Math.DefaultEpsilon);
 		}
 
 		/// <summary>
@@ -412,7 +412,7 @@ namespace SYRELIN.Utilities {
 		/// Asserts when the val is not less than or equal to max (uses default epsilon).
 		/// </summary>
 		public static void AssertLte(float val, float maxVal) {
-			Debugging.AssertLte(val, maxVal, 1e-06f);
+			Debugging.AssertLte(val, maxVal, Math.DefaultFloatEpsilon);
 		}
 
 		/// <summary>
@@ -490,7 +490,7 @@ namespace SYRELIN.Utilities {
 		/// Asserts when the val is not greater than min (uses default epsilon).
 		/// </summary>
 		public static void AssertGt(double val, double minVal) {
-			Debugging.AssertGt(val, minVal, 1e-08);
+			Debugging.AssertGt(val, minVal, Math.DefaultEpsilon);
 		}
 
 		/// <summary>
@@ -507,7 +507,7 @@ namespace SYRELIN.Utilities {
 		/// Asserts when the val is not greater than min (uses default epsilon).
 		/// </summary>
 		public static void AssertGt(float val, float minVal) {
-			Debugging.AssertGt(val, minVal, 1e-06f);
+			Debugging.AssertGt(val, minVal, Math.DefaultFloatEpsilon);
 		}
 
 		/// <summary>
@@ -525,7 +525,7 @@ namespace SYRELIN.Utilities {
 		/// Asserts when the val is not greater than or equal to min (uses default epsilon).
 		/// </summary>
 		public static void AssertGte(double val, double minVal) {
-			Debugging.AssertGte(val, minVal, 1e-08);
+			Debugging.AssertGte(val, minVal, Math.DefaultEpsilon);
 		}
 
 		/// <summary>
@@ -542,7 +542,7 @@ namespace SYRELIN.Utilities {
 		/// Asserts when the val is not greater than or equal to min (uses default epsilon).
 		/// </summary>
 		public static void AssertGte(float val, float minVal) {
-			Debugging.AssertGte(val, minVal, 1e-06f);
+			Debugging.AssertGte(val, minVal, Math.DefaultFloatEpsilon);
 		}
 
 		/// <summary>
@@ -633,8 +633,7 @@ namespace SYRELIN.Utilities {
 				}
 
 				Process currentProcess = Process.GetCurrentProcess();
-				string processName = currentProcess.MainModule.ModuleName;
-				return processName;
+				return currentProcess.MainModule.ModuleName;
 			}
 		}
 

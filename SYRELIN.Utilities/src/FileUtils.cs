@@ -345,7 +345,7 @@ namespace SYRELIN.Utilities {
 		}
 
 
-		#region tuffSchit
+		#region file contents and names
 		public static string ReadFileIntoString(string filePath) {
 			string s = string.Empty;
 			// StreamReader detects encoding from a byte-order mark, defaulting to UTF-8.
@@ -364,9 +364,9 @@ namespace SYRELIN.Utilities {
 		  string replacementString) {
 			// The scan skips the replace loop when no forbidden character is present.
 			if (fileName.IndexOfAny(new char[] { '\\', '/', ':', '*', '?', '\"', '<', '>', '|' }, 0) >= 0) {
-				string[] splittinator = new string[] { "\\", "/", ":", "*", "?", "\"", "<", ">", "|" };
-				foreach (string ddot in splittinator) {
-					fileName = fileName.Replace(ddot, replacementString);
+				string[] invalidCharacters = new string[] { "\\", "/", ":", "*", "?", "\"", "<", ">", "|" };
+				foreach (string invalidCharacter in invalidCharacters) {
+					fileName = fileName.Replace(invalidCharacter, replacementString);
 				}
 			}
 			return fileName;

@@ -36,7 +36,7 @@ namespace SYRELIN.Utilities
 				_deferInfo = (DeferDeserialization) deferInfo[ 0 ];
 			}
 
-			if( IsTaggedWithCustomAttibute( typeof( SaveAsBinary ), false ) ) {
+			if( IsTaggedWithCustomAttribute( typeof( SaveAsBinary ), false ) ) {
 				Type requiredIface = typeof( IBinarySerializableData );
 				Type byteArray = typeof( byte[] );
 				// Binary form is allowed only for byte[], for list types, or for types
@@ -58,7 +58,7 @@ namespace SYRELIN.Utilities
 				ShouldSaveAsBinary = true;
 			}
 
-			if( IsTaggedWithCustomAttibute( typeof( SerializeEncrypted ), false ) ) {
+			if( IsTaggedWithCustomAttribute( typeof( SerializeEncrypted ), false ) ) {
 				// Encryption requires the member type to be exactly string. A derived or other
 				// type throws.
 				if( ObjType != typeof( string ) ) {
@@ -72,7 +72,7 @@ namespace SYRELIN.Utilities
 				ShouldEncrypt = true;
 			}
 
-			if( IsTaggedWithCustomAttibute( typeof( DateTimeFormatString ), false ) ) {
+			if( IsTaggedWithCustomAttribute( typeof( DateTimeFormatString ), false ) ) {
 				object[] formatter = membInfo.GetCustomAttributes( 
 					typeof( DateTimeFormatString ), 
 					false 
@@ -90,7 +90,7 @@ namespace SYRELIN.Utilities
 			return _memberInfo.GetCustomAttributes( attrType, shouldInherit );
 		}
 
-		public bool IsTaggedWithCustomAttibute( Type attrType, bool shouldInherit )
+		public bool IsTaggedWithCustomAttribute( Type attrType, bool shouldInherit )
 		{
 			object[] list = GetCustomAttributes( attrType, shouldInherit );
 			// The member counts as tagged only when exactly one matching attribute is found. Zero

@@ -64,8 +64,7 @@ namespace SYRELIN.Utilities
             try
             {
                 // A null string converts to 0 here and so fails the greater-than-zero test.
-                double val = Convert.ToDouble(sNumericText);
-                return val > 0;
+                return Convert.ToDouble(sNumericText) > 0;
             }
             catch
             {
@@ -85,8 +84,8 @@ namespace SYRELIN.Utilities
 			{
 				// Convert.ToInt32(null) returns 0, so null text passes whenever the range includes
 				// 0. Fractional text throws and is rejected.
-				int nNumericText = Convert.ToInt32(sNumericText);
-				if(nMinValue <= nNumericText && nNumericText <= nMaxValue)
+				int nNumericValue = Convert.ToInt32(sNumericText);
+				if(nMinValue <= nNumericValue && nNumericValue <= nMaxValue)
 					return true;
 				else
 					return false;
@@ -108,8 +107,8 @@ namespace SYRELIN.Utilities
 			try
 			{
 				// A null string converts to 0 and passes when 0 lies inside the inclusive range.
-				double dNumericText = Convert.ToDouble(sNumericText);
-				if(dMinValue <= dNumericText && dNumericText <= dMaxValue)
+				double dNumericValue = Convert.ToDouble(sNumericText);
+				if(dMinValue <= dNumericValue && dNumericValue <= dMaxValue)
 					return true;
 				else
 					return false;

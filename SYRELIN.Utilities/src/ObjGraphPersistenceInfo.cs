@@ -14,7 +14,7 @@ namespace SYRELIN.Utilities
         /// <summary>
         /// One slot for the primary member table and one for the renamed-field table.
         /// </summary>
-        private const int ReadbleTableCount = 2;
+        private const int ReadableTableCount = 2;
 
         // caches information so we don't keep rediscovering it
         private static readonly Hashtable ObjGraphPersistInfoTable = new Hashtable(100);
@@ -61,7 +61,7 @@ namespace SYRELIN.Utilities
         ObjGraphPersistenceInfo(Type type)
         {
             ObjectType = type;
-            _readableTables = new List<FieldData>[ReadbleTableCount];
+            _readableTables = new List<FieldData>[ReadableTableCount];
         }
 
         #endregion

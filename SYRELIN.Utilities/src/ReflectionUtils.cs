@@ -43,9 +43,9 @@ namespace SYRELIN.Utilities
 		/// Adds each interface once, walking into the interfaces' own inherited interfaces.
 		/// interfaceList must be non-null; existing entries are kept and not repeated.
 		/// </summary>
-		public static void GetAllInterfaces(Type obj, ref List<Type> interfaceList)
+		public static void GetAllInterfaces(Type type, ref List<Type> interfaceList)
 		{
-			Type[] interfaces = obj.GetInterfaces();
+			Type[] interfaces = type.GetInterfaces();
 			if (interfaces != null && interfaces.Length > 0)
 			{
 				foreach (Type i in interfaces)
@@ -499,8 +499,8 @@ namespace SYRELIN.Utilities
 			PropertyInfo[] objectProps = objectType.GetProperties();
 			foreach (PropertyInfo objectProp in objectProps)
 			{
-				object property = GetSingleInstanceAttribute(objectProp, attributeType);
-				if (property != null)
+				object attribute = GetSingleInstanceAttribute(objectProp, attributeType);
+				if (attribute != null)
 				{
 					pInfos.Add(objectProp);
 				}
