@@ -36,7 +36,7 @@ namespace SYRELIN.Weather
 
             try
             {
-                return Data != null ? true : false;
+                return Data != null;
             }
             catch
             {
@@ -89,7 +89,7 @@ namespace SYRELIN.Weather
                     if (bytesRead > 2)
                     {
                         // Look for /r/n as the terminator for this message...
-                        messageComplete = (readBuffer[bytesRead - 2] == 13 && readBuffer[bytesRead - 1] == 10) ? true : false;
+                        messageComplete = readBuffer[bytesRead - 2] == 13 && readBuffer[bytesRead - 1] == 10;
                     }
                 }
 
@@ -121,14 +121,14 @@ namespace SYRELIN.Weather
                 // _hasFailed is only ever set in this class, so only the first failure of the
                 // object's lifetime is traced.
                 if (_hasFailed == false)
-                    Trace.Dump($@"ReadWeatherData() timeout error!", tex);
+                    Trace.Dump("ReadWeatherData() timeout error!", tex);
 
                 _hasFailed = true;
             }
             catch (Exception ex)
             {
                 if (_hasFailed == false)
-                    Trace.Dump($@"ReadWeatherData() failed!", ex);
+                    Trace.Dump("ReadWeatherData() failed!", ex);
 
                 _hasFailed = true;
             }

@@ -30,7 +30,7 @@ namespace SYRELIN.Weather
 
             try
             {
-                return Data != null ? true : false;
+                return Data != null;
             }
             catch
             {
@@ -79,7 +79,7 @@ namespace SYRELIN.Weather
                     bytesRead += numBytes;
                     // Each reply ends at a single '\r'; the check runs after every read, so a CR
                     // arriving mid-reply would end it early.
-                    messageComplete = readBuffer[bytesRead - 1] == 13 ? true : false;   // '\r'
+                    messageComplete = readBuffer[bytesRead - 1] == 13;   // '\r'
                 }
 
                 // Dropping the last byte removes the '\r' before the reply is split on spaces.
@@ -107,14 +107,14 @@ namespace SYRELIN.Weather
                 // _hasFailed is never reset in this class, so only the first failure is ever
                 // traced.
                 if (_hasFailed == false)
-                    Trace.Dump($@"ReadWeatherData() timeout error!", tex);
+                    Trace.Dump("ReadWeatherData() timeout error!", tex);
 
                 _hasFailed = true;
             }
             catch (Exception ex)
             {
                 if (_hasFailed == false)
-                    Trace.Dump($@"ReadWeatherData() failed!", ex);
+                    Trace.Dump("ReadWeatherData() failed!", ex);
 
                 _hasFailed = true;
             }

@@ -21,7 +21,7 @@ namespace SYRELIN.Weather
 
         public override bool IsStationAlive(WeatherStationConfig cfg)
         {
-            return Data != null ? true : false;
+            return Data != null;
         }
 
         public override WeatherData Data
@@ -44,15 +44,14 @@ namespace SYRELIN.Weather
                         string response = Encoding.ASCII.GetString(responseBuffer, 0, nBytesRead);
 
                         // NOTE: EnhancedSerializer might be unnecessary overhead for these small, well-defined values...
-                        WeatherData data = EnhancedSerializer.DeserializeFromString(response, typeof(WeatherData)) as WeatherData;
-                        return data;
+                        return EnhancedSerializer.DeserializeFromString(response, typeof(WeatherData)) as WeatherData;
                     }
                 }
                 catch (Exception ex)
                 {
                     // Every failure is traced because this class has no failure flag, and the
                     // caller sees null.
-                    Trace.Dump($@"Failed to read weather data from SYRELIN Master Instance!", ex);
+                    Trace.Dump("Failed to read weather data from SYRELIN Master Instance!", ex);
                     return null;
                 }
             }

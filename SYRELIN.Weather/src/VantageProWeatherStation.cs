@@ -28,7 +28,7 @@ namespace SYRELIN.Weather
 
             try
             {
-                return Data != null ? true : false;
+                return Data != null;
             }
             catch
             {
@@ -95,7 +95,7 @@ namespace SYRELIN.Weather
                 if (getHeaderSuccessful == false)
                 {
                     if (_hasFailed == false)
-                        Trace.Notice($@"ReadWeatherData() failed to receive ACK from weather station.");
+                        Trace.Notice("ReadWeatherData() failed to receive ACK from weather station.");
 
                     _hasFailed = true;
                     return null;
@@ -125,7 +125,7 @@ namespace SYRELIN.Weather
                         nBytesReadSoFar += nRead;
                         // The packet counts as complete once more than 34 bytes have arrived and
                         // it starts with 'L'; fields up to offset 33 are read below.
-                        bMessageReadTimeoutNotExpired = nBytesRead <= 34 || oBuff[0] != (int)'L';
+                        bMessageReadTimeoutNotExpired = nBytesRead <= 34 || oBuff[0] != 'L';
                     }
                     catch { }
                 }
@@ -169,7 +169,7 @@ namespace SYRELIN.Weather
                     // Unlike the other stations, a good read clears _hasFailed, so the next
                     // failure is logged again.
                     if (_hasFailed == true)
-                        Trace.Notice($@"ReadWeatherData(): communicating with weather station once again!");
+                        Trace.Notice("ReadWeatherData(): communicating with weather station once again!");
 
                     _hasFailed = false;
                 }
@@ -184,14 +184,14 @@ namespace SYRELIN.Weather
             catch (TimeoutException tex)
             {
                 if (_hasFailed == false)
-                    Trace.Dump($@"ReadWeatherData() timeout error!", tex);
+                    Trace.Dump("ReadWeatherData() timeout error!", tex);
 
                 _hasFailed = true;
             }
             catch (Exception ex)
             {
                 if (_hasFailed == false)
-                    Trace.Dump($@"ReadWeatherData() failed!", ex);
+                    Trace.Dump("ReadWeatherData() failed!", ex);
 
                 _hasFailed = true;
             }

@@ -32,7 +32,7 @@ namespace SYRELIN.Weather {
 		// Reference: http://www.sailwx.info/metar/dewpoint.phtml
 
 		public static double ComputeDewPoint(double dTempF, double dHumidity) {
-			double dTemp = ToCelcius(dTempF);
+			double dTemp = ToCelsius(dTempF);
 			double dWetness = 1 - 0.01 * dHumidity;
 			// The result is the depression below air temperature in Celsius, and it is subtracted
 			// from dTemp next. At 100% humidity dWetness is 0, so the dew point equals the air
@@ -51,8 +51,8 @@ namespace SYRELIN.Weather {
 		/// In F.
 		/// </summary>
 		public static double ComputeHumidity(double dTempF, double dDewPoint) {
-			double dTempC = ToCelcius(dTempF);
-			// Same conversion as ToCelcius; dDewPoint must be in Fahrenheit.
+			double dTempC = ToCelsius(dTempF);
+			// Same conversion as ToCelsius; dDewPoint must be in Fahrenheit.
 			double dDewPointC = (5.0/9.0) * (dDewPoint - 32.0);
 
 			// Using the simplified formula because it's all we have
@@ -88,7 +88,7 @@ namespace SYRELIN.Weather {
 		/// In F, Ok.
 		/// </summary>
 		public static double ComputeSaturatedVaporPressure(double dTemp) {
-			double dTempC = ToCelcius(dTemp);
+			double dTempC = ToCelsius(dTemp);
 			double dHgHectoPascal = 6.112 * Math.Pow(10,(7.5 * dTempC)/(237.7 + dTempC));
 			// hPa * 0.014503 gives psi, and psi * 2.03602 gives inches of mercury.
 			return dHgHectoPascal * 0.014503 * 2.03602;			// Hg and in
@@ -98,13 +98,13 @@ namespace SYRELIN.Weather {
             // Vapor pressure is taken at the dew point, so it depends on ComputeDewPoint returning
             // Fahrenheit.
             double dDewPoint = ComputeDewPoint(dTemp,dHumidity);
-            double dDewPointC = ToCelcius(dDewPoint);
+            double dDewPointC = ToCelsius(dDewPoint);
 			double dHgHectoPascal = 6.112 * Math.Pow(10,(7.5 * dDewPointC)/(237.7 + dDewPointC));
 			return dHgHectoPascal * 0.014503 * 2.03602;			// Hg and in
 		}
 
     #region Conversions
-    public static double ToCelcius(double dTemp) {
+    public static double ToCelsius(double dTemp) {
 			return (5.0/9.0) * (dTemp - 32.0);
 		}
 
