@@ -38,13 +38,13 @@ namespace SYRELIN.Data
         {
             // Two runs are equal only when the vehicle name and the timestamp both match. Lane,
             // times, conditions and notes are not compared.
-            Run rR = obj as Run;
+            Run other = obj as Run;
             // first check on incorrect type
-            if (rR == null)
+            if (other == null)
                 return false;
-            else if (Vehicle.Name != rR.Vehicle.Name)
+            else if (Vehicle.Name != other.Vehicle.Name)
                 return false;
-            else if (Time != rR.Time) // check on time conflict
+            else if (Time != other.Time) // check on time conflict
                 return false;
             return true;
         }

@@ -36,7 +36,7 @@ namespace SYRELIN.Data
                 List<EngineRoutine> engineRoutines = null,
                 List<ChassisRoutine> chassisRoutines = null,
                 List<TransmissionRoutine> transmissionRoutines = null,
-                List<HeadRoutine> otherRoutines = null)
+                List<HeadRoutine> headRoutines = null)
             {
                 VehicleName = vehicleName;
                 
@@ -49,8 +49,7 @@ namespace SYRELIN.Data
                 EngineRoutines = engineRoutines ?? new List<EngineRoutine>();
                 ChassisRoutines = chassisRoutines ?? new List<ChassisRoutine>();
                 TransmissionRoutines = transmissionRoutines ?? new List<TransmissionRoutine>();
-                // The otherRoutines argument fills HeadRoutines.
-                HeadRoutines = otherRoutines ?? new List<HeadRoutine>();
+                HeadRoutines = headRoutines ?? new List<HeadRoutine>();
             }
 
 
