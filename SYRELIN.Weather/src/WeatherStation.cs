@@ -161,14 +161,14 @@ namespace SYRELIN.Weather
                 // Values above 180 are mapped to their negative equivalent so readings either side
                 // of north average sensibly. For example, 350 and 20 become -10 and 20, giving an
                 // average of 5.
-                dTot += kvp.Value > 180.0 ? kvp.Value - 360.0 : kvp.Value;
+                dTot += kvp.Value > 180.0 ? kvp.Value - Utilities.Math.DegreesPerRevolution : kvp.Value;
             }
 
             dTot /= _windDirections.Count;
 
             // Maps a negative average back into [0, 360). For example, 340 and 10 become -20 and
             // 10, averaging -5, which is returned as 355.
-            if(dTot < 0) dTot = 360.0 + dTot;
+            if(dTot < 0) dTot = Utilities.Math.DegreesPerRevolution + dTot;
 
             return dTot;
         }
