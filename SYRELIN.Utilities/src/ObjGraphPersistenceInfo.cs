@@ -492,12 +492,10 @@ namespace SYRELIN.Utilities
                 if (persistInfo != null)
                 {
                     object[] atts = propInfo.GetCustomAttributes(typeof(RenamedFrom), true);
+                    objGraphPersistenceInfo.AddToPrimaryMembers(persistInfo);
+                    foreach (RenamedFrom renamedFrom in atts)
                     {
-                        objGraphPersistenceInfo.AddToPrimaryMembers(persistInfo);
-                        foreach (RenamedFrom renamedFrom in atts)
-                        {
-                            objGraphPersistenceInfo.AddToRenamedFields(renamedFrom.OldName, persistInfo);
-                        }
+                        objGraphPersistenceInfo.AddToRenamedFields(renamedFrom.OldName, persistInfo);
                     }
                 }
             }
