@@ -2,13 +2,17 @@
  * STAND-IN part of the weather station stand-in (weather_station.py): a pseudo-terminal has no
  * modem lines, so the ioctls with which Mono's SerialPort raises DTR and RTS fail there with
  * "Inappropriate ioctl for device". Preloaded (LD_PRELOAD) into the program, this lets those
- * modem-line ioctls succeed on a terminal that refuses them; every other call is untouched.
+ * modem-line ioctls succeed on a terminal that refuses them. A serial port also drops the input
+ * that nobody read when it is closed, where a pseudo-terminal keeps it for the next open: closing a
+ * terminal drops it here too. Every other call is untouched.
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <errno.h>
 #include <stdarg.h>
 #include <sys/ioctl.h>
+#include <termios.h>
+#include <unistd.h>
 
 int ioctl(int fd, unsigned long request, ...)
 {
@@ -31,4 +35,17 @@ int ioctl(int fd, unsigned long request, ...)
         return 0;
     }
     return result;
+}
+
+int close(int fd)
+{
+    static int (*real_close)(int);
+    int saved_errno = errno;
+
+    if (!real_close)
+        real_close = (int (*)(int))dlsym(RTLD_NEXT, "close");
+    if (isatty(fd))
+        tcflush(fd, TCIFLUSH);
+    errno = saved_errno;
+    return real_close(fd);
 }

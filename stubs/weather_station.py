@@ -16,8 +16,9 @@ can change the weather. Bytes a station class left unread are dropped before the
     python3 stubs/weather_station.py --link /dev/ttyUSB0 --temperature 72.5 --humidity 45 ...
     python3 stubs/weather_station.py --build   # only builds the LD_PRELOAD library
 
-Mono raises DTR and RTS when it opens a port, which a pseudo-terminal refuses: the program must
-run with LD_PRELOAD=stubs/build/libmodemlines.so (built from modemlines.c by this script).
+Mono raises DTR and RTS when it opens a port, which a pseudo-terminal refuses, and a
+pseudo-terminal keeps unread input across a close, which a port drops: the program must run with
+LD_PRELOAD=stubs/build/libmodemlines.so (built from modemlines.c by this script).
 """
 import argparse
 import os

@@ -66,9 +66,8 @@ namespace SYRELIN.Tests
                 Task<bool> read = Task.Run(() => station.IsStationAlive(device.Config()));
                 Assert.True(read.Wait(10000), "the read did not end");
                 Assert.False(read.Result);
-                // the tail of that reply may still be waiting, and costs at most one more read
                 device.SetReadings(70, 40, 29.9, 5, 90);
-                AssertReading(station.Data ?? station.Data, 70, 40, 29.9, 5, 90);
+                AssertReading(station.Data, 70, 40, 29.9, 5, 90);
             }
         }
 
