@@ -27,6 +27,9 @@ namespace SYRELIN.Tests
             PartsManager.Instance.Release();
             MaintenanceManager.Instance.Release();
             var form = new MainFormV2("Single Use Mode", true, false);
+            // Disposed without being closed, the window would leave its station polling and holding
+            // the shared port lock that the station tests wait for.
+            form.Disposed += (s, e) => WeatherStationInstance.Instance.WeatherStation.Dispose();
             form.ShowMessage = onMessage ?? (text => throw new Xunit.Sdk.XunitException("unexpected message: " + text));
             form.Show();
             return form;
